@@ -19,4 +19,13 @@ namespace BMTool
 		BoneAdd,
 		BoneDelete
 	};
+
+	// モーションファイルの行の種類（BMOTTXT, BMOTBIN 共通）
+	public enum Loadtype : byte
+	{
+		Cap,
+		Rot,
+		Len,
+		End
+	};
 }

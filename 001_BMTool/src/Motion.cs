@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.DirectX;
+using Saveline = BMTool.Loadtype;
 
 namespace BMTool
 {

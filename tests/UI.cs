@@ -1,0 +1,106 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using BMTool;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace BMTool.Tests
+{
+	// テスト用の操作: 画面の部品を名前で取り出す、押す、キーを送る、1フレーム進める、開いたダイアログに答える
+	static class UI
+	{
+		const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+
+		// プログラムと同じく Direct3D を渡して主ウィンドウを作り、表示する
+		public static Form1 Open()
+		{
+			Form1 f = new Form1(new Direct3D());
+			f.Show();
+			return f;
+		}
+
+		public static string Data(string name)
+		{
+			return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", name);
+		}
+
+		public static T Get<T>(object o, string name)
+		{
+			return (T)o.GetType().GetField(name, Any).GetValue(o);
+		}
+
+		public static void Call(object o, string method, params object[] args)
+		{
+			o.GetType().GetMethod(method, Any).Invoke(o, args);
+		}
+
+		// メニュー項目またはボタンを押す
+		public static void Click(Form f, string name)
+		{
+			object c = Get<object>(f, name);
+			if (c is ToolStripItem) ((ToolStripItem)c).PerformClick();
+			else ((Button)c).PerformClick();
+		}
+
+		public static void Key(Form f, Keys k, bool down)
+		{
+			typeof(Control).GetMethod(down ? "OnKeyDown" : "OnKeyUp", Any).Invoke(f, new object[] { new KeyEventArgs(k) });
+		}
+
+		// キーを押したまま frames フレーム進めて離す
+		public static void Press(Form1 f, Keys k, int frames)
+		{
+			Key(f, k, true);
+			for (int i = 0; i < frames; i++) Frame(f);
+			Key(f, k, false);
+			Frame(f);
+		}
+
+		public static void Frame(Form1 f)
+		{
+			Call(f, "timer1_Tick", null, EventArgs.Empty);
+		}
+
+		public static void Select(Form1 f, BoneData bd)
+		{
+			Get<TreeView>(f, "treeView1").SelectedNode = bd.tNode;
+		}
+
+		// act の間に開いたモーダルダイアログに answer で答える。メッセージボックスは閉じてその文を返す
+		public static List<string> Dialogs(Action act, Action<Form> answer = null)
+		{
+			List<string> msgs = new List<string>();
+			Timer t = new Timer { Interval = 50 };
+			t.Tick += (s, e) =>
+			{
+				foreach (Form f in new ArrayList(Application.OpenForms))
+				{
+					if (!f.Modal || !f.Visible) continue;
+					FieldInfo text = f.GetType().GetField("msgbox_text", Any);
+					if (text != null) msgs.Add((string)text.GetValue(f));
+					if (text == null && answer != null) answer(f);
+					else f.Close();
+				}
+			};
+			t.Start();
+			try { act(); }
+			finally { t.Dispose(); }
+			return msgs;
+		}
+
+		// メッセージループを回しながら待つ
+		public static void Wait(int ms)
+		{
+			for (DateTime end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end; )
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(10);
+			}
+		}
+	}
+}
