@@ -1,0 +1,132 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Xunit;
+
+namespace BMTool.Tests
+{
+	public class VertexTests
+	{
+		static void Click(Form1 f, int x, int y)
+		{
+			UI.Call(f.panel1, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+		}
+
+		static bool[] Selected(Form1 f)
+		{
+			return Array.ConvertAll(f.Vert[0].VD, v => v.IsSelect);
+		}
+
+		// 左クリックで近い頂点を選び、Ctrl付きなら足し、何もない所なら外す
+		[Fact]
+		public void ClickSelectsTheVertexUnderIt()
+		{
+			using (Form1 f = UI.Open())
+			{
+				f.LoadModel(UI.Data("quad.x"));
+				UI.Frame(f);
+				// 既定のカメラでは原点が画面の中央、(1,0,0) はその右 (362,240) に映る
+				Click(f, 321, 239);
+				Assert.Equal(new[] { true, false, false, false }, Selected(f));
+				UI.Call(f, "SelectVertex", 362, 240, true);
+				Assert.Equal(new[] { true, true, false, false }, Selected(f));
+				Click(f, 362, 240);
+				Assert.Equal(new[] { false, true, false, false }, Selected(f));
+				Click(f, 10, 10);
+				Assert.Equal(new bool[4], Selected(f));
+			}
+		}
+
+		static string[][] Rows(VInfoForm vi)
+		{
+			string[][] rows = new string[vi.listView1.Items.Count][];
+			for (int i = 0; i < rows.Length; i++)
+			{
+				ListViewItem it = vi.listView1.Items[i];
+				rows[i] = new[] { it.Group.Name, it.Text, it.SubItems[1].Text };
+			}
+			return rows;
+		}
+
+		[Fact]
+		public void VerticesGivenToBonesShowAsGroupsInVertexInfo()
+		{
+			using (Form1 f = UI.Open())
+			{
+				f.LoadModel(UI.Data("cube.mqo"));
+				UI.Click(f, "menuAddBone");
+				UI.Click(f, "menuAddBone");
+				BoneData b0 = Bone.Search(f.bone.root, 0), b1 = Bone.Search(f.bone.root, 1);
+				OneVertexData[] v = f.Vert[0].VD;
+				UI.Click(f, "menuVInfo");
+				VInfoForm vi = UI.Get<VInfoForm>(f, "viForm");
+				Assert.True(GD.viFormShow);
+
+				v[0].IsSelect = v[1].IsSelect = true;
+				UI.Select(f, b0);
+				UI.Click(f, "menuSetVertex");
+				Assert.Equal(new[] { new[] { "Group0", "ボーン0", "1" } }, Rows(vi));
+
+				v[0].IsSelect = false;
+				UI.Select(f, b1);
+				UI.Click(f, "menuSetVertex");
+				v[0].IsSelect = true;
+				vi.button1_Click(null, null);
+				Assert.Equal(new[] { new[] { "Group0", "ボーン0", "1" }, new[] { "Group1", "ボーン0", "0.5" }, new[] { "Group1", "ボーン1", "0.5" } }, Rows(vi));
+
+				// 行をダブルクリックすると同じボーンとウェイトの頂点だけが選ばれる
+				vi.listView1.Items[1].Selected = true;
+				UI.Call(vi, "listView1_DoubleClick", null, EventArgs.Empty);
+				Assert.False(v[0].IsSelect);
+				Assert.True(v[1].IsSelect);
+
+				// ボーンを消すと頂点から外れ、残ったボーンのウェイトが1になる
+				UI.Click(f, "menuDeleteBone");
+				Assert.Single(v[1].bone);
+				Assert.Equal(1f, v[1].bone[0].Weight);
+
+				UI.Click(f, "menuVInfo");
+				Assert.False(GD.viFormShow);
+				Assert.True(vi.IsDisposed);
+			}
+		}
+
+		static void Answer(Form d, int fps, int width, string button)
+		{
+			UI.Get<NumericUpDown>(d, "numUDfps").Value = fps;
+			UI.Get<NumericUpDown>(d, "numUDScreenW").Value = width;
+			UI.Get<Button>(d, button).PerformClick();
+		}
+
+		[Fact]
+		public void PropertiesOkAppliesAndCancelChangesNothing()
+		{
+			uint fps = GD.fps;
+			int width = GD.ScreenWidth;
+			try
+			{
+				using (Form1 f = UI.Open())
+				{
+					object dev = f.d3d.dev;
+					UI.Dialogs(() => UI.Click(f, "menuProp"), d => Answer(d, 10, 320, "btnPropOk"));
+					Assert.Equal(10u, GD.fps);
+					Assert.Equal(100, UI.Get<Timer>(f, "timer1").Interval);
+					Assert.Equal(new Size(320, 480), f.panel1.Size);
+					Assert.NotSame(dev, f.d3d.dev);
+
+					dev = f.d3d.dev;
+					UI.Dialogs(() => UI.Click(f, "menuProp"), d => Answer(d, 20, 400, "btnPropCancel"));
+					Assert.Equal(10u, GD.fps);
+					Assert.Equal(100, UI.Get<Timer>(f, "timer1").Interval);
+					Assert.Equal(new Size(320, 480), f.panel1.Size);
+					Assert.Same(dev, f.d3d.dev);
+				}
+			}
+			finally
+			{
+				GD.fps = fps;
+				GD.ScreenWidth = width;
+			}
+		}
+	}
+}
