@@ -137,26 +137,22 @@ namespace Microsoft.DirectX.Direct3D
 	}
 
 	// 頂点バッファ・インデックスバッファ: 渡されたデータを保持する
-	public class VertexBuffer : IDisposable
+	public class VertexBuffer
 	{
 		internal object data;
 
 		public VertexBuffer(Type type, int cnt, Device dev, Usage usage, VertexFormats format, Pool pool) { }
 
 		public void SetData(object data, int ofs, LockFlags flags) { this.data = data; }
-
-		public void Dispose() { data = null; }
 	}
 
-	public class IndexBuffer : IDisposable
+	public class IndexBuffer
 	{
 		internal object data;
 
 		public IndexBuffer(Type type, int cnt, Device dev, Usage usage, Pool pool) { }
 
 		public void SetData(object data, int ofs, LockFlags flags) { this.data = data; }
-
-		public void Dispose() { data = null; }
 	}
 
 	// デバイス: 描画はしない。設定された状態を保持する

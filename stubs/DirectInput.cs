@@ -1,5 +1,6 @@
 // Managed DirectX 1.1 の代替（スタブ）: Microsoft.DirectX.DirectInput のキーボードとマウス。
-// 入力装置は作り直さない: SetCooperativeLevel に渡されたウィンドウのキー・マウスのイベントから状態を作る。
+// 入力装置は作り直さない: SetCooperativeLevel に渡されたウィンドウのマウスのイベントと、
+// アプリケーションに届くキー・ホイールのメッセージから状態を作る。
 // KeyboardState[key] はそのキーが押されている間 true、MouseState の X, Y, Z は前回読んでからの移動量とホイール量、
 // GetMouseButtons() は押されているボタン（0:左 1:右 2:中）。
 using System;
@@ -40,7 +41,7 @@ namespace Microsoft.DirectX.DirectInput
 		public byte[] GetMouseButtons() { return buttons; }
 	}
 
-	public class Device : IDisposable
+	public class Device : IDisposable, IMessageFilter
 	{
 		private bool[] keys = new bool[256];
 		private MouseState mouse = new MouseState { buttons = new byte[8] };
@@ -52,17 +53,24 @@ namespace Microsoft.DirectX.DirectInput
 		public void SetCooperativeLevel(IntPtr wnd, CooperativeLevelFlags flags)
 		{
 			Control c = Control.FromHandle(wnd);
-			c.KeyDown += (s, e) => keys[(int)e.KeyCode & 0xff] = true;
-			c.KeyUp += (s, e) => keys[(int)e.KeyCode & 0xff] = false;
 			c.MouseMove += (s, e) =>
 			{
 				if (inside) { mouse.X += e.X - lastX; mouse.Y += e.Y - lastY; }
 				lastX = e.X; lastY = e.Y; inside = true;
 			};
 			c.MouseLeave += (s, e) => inside = false;
-			c.MouseWheel += (s, e) => mouse.Z += e.Delta;
 			c.MouseDown += (s, e) => SetButton(e.Button, 0x80);
 			c.MouseUp += (s, e) => SetButton(e.Button, 0);
+			Application.AddMessageFilter(this);
+		}
+
+		// キーとホイールは、メニューなどアプリケーションのどの部品に送られたものも拾う
+		public bool PreFilterMessage(ref Message m)
+		{
+			if (m.Msg == 0x100 || m.Msg == 0x104) keys[(int)m.WParam & 0xff] = true;	// WM_KEYDOWN, WM_SYSKEYDOWN
+			if (m.Msg == 0x101 || m.Msg == 0x105) keys[(int)m.WParam & 0xff] = false;	// WM_KEYUP, WM_SYSKEYUP
+			if (m.Msg == 0x20A) mouse.Z += (short)((long)m.WParam >> 16);	// WM_MOUSEWHEEL
+			return false;
 		}
 
 		private void SetButton(MouseButtons b, byte v)
@@ -86,6 +94,6 @@ namespace Microsoft.DirectX.DirectInput
 			}
 		}
 
-		public void Dispose() { }
+		public void Dispose() { Application.RemoveMessageFilter(this); }
 	}
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
-using BMTool;
+using MyLib.DInput;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -47,17 +47,15 @@ namespace BMTool.Tests
 			else ((Button)c).PerformClick();
 		}
 
-		public static void Key(Form f, Keys k, bool down)
-		{
-			typeof(Control).GetMethod(down ? "OnKeyDown" : "OnKeyUp", Any).Invoke(f, new object[] { new KeyEventArgs(k) });
-		}
-
-		// キーを押したまま frames フレーム進めて離す
+		// キーを押したまま frames フレーム進めて離す（キーのメッセージを入力装置に渡す）
 		public static void Press(Form1 f, Keys k, int frames)
 		{
-			Key(f, k, true);
+			IMessageFilter dev = Get<KeyControl>(f, "key").keyDev;
+			Message m = Message.Create(f.Handle, 0x100, (IntPtr)k, IntPtr.Zero);
+			dev.PreFilterMessage(ref m);
 			for (int i = 0; i < frames; i++) Frame(f);
-			Key(f, k, false);
+			m.Msg = 0x101;
+			dev.PreFilterMessage(ref m);
 			Frame(f);
 		}
 

@@ -74,7 +74,6 @@ namespace BMTool
 			// menuOpenModel
 			// 
 			this.menuOpenModel.Name = "menuOpenModel";
-			this.menuOpenModel.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.O)));
 			this.menuOpenModel.Text = "モデルを開く(&O)...";
 			this.menuOpenModel.Click += new System.EventHandler(this.menuOpenModel_Click);
 			// 
@@ -93,7 +92,6 @@ namespace BMTool
 			// menuSaveMotion
 			// 
 			this.menuSaveMotion.Name = "menuSaveMotion";
-			this.menuSaveMotion.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.S)));
 			this.menuSaveMotion.Text = "モーションを保存(&S)...";
 			this.menuSaveMotion.Click += new System.EventHandler(this.menuSaveMotion_Click);
 			// 
@@ -277,6 +275,7 @@ namespace BMTool
 			this.MaximizeBox = false;
 			this.Name = "Form1";
 			this.Text = "BMTool";
+			this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.Form1_FormClosed);
 			this.menuStrip1.ResumeLayout(false);
 			this.menuStrip1.PerformLayout();
 			this.panelSide.ResumeLayout(false);

@@ -37,16 +37,16 @@ namespace BMTool
 			Vert = new VertexData[0];
 			SetScreenSize();
 
+			key = new KeyControl();
+			key.Init(this.Handle);
+			mouse = new MouseControl();
+			mouse.Init(panel1.Handle);
 			this.d3d = d3d;
 			if (!d3d.InitD3D(this))
 			{
 				MessageBox.Show("Direct3Dを初期化できません");
 				return;
 			}
-			key = new KeyControl();
-			key.Init(this.Handle);
-			mouse = new MouseControl();
-			mouse.Init(panel1.Handle);
 
 			timer1.Interval = (int)(1000 / GD.fps);
 			timer2.Interval = GD.AutoSaveTime;
@@ -577,6 +577,14 @@ namespace BMTool
 			}
 			timer1.Interval = (int)(1000 / GD.fps);
 			timer2.Interval = GD.AutoSaveTime;
+		}
+
+		// 終了時にデバイスを解放する
+		private void Form1_FormClosed(object sender, FormClosedEventArgs e)
+		{
+			d3d.Dispose();
+			key.Dispose();
+			mouse.Dispose();
 		}
 
 		private void menuExit_Click(object sender, EventArgs e)
