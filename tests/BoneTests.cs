@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 using Microsoft.DirectX;
 using Xunit;
@@ -109,6 +110,60 @@ namespace BMTool.Tests
 				UI.Click(f, "menuRedo");
 				Assert.Same(b[2], Bone.Search(f.bone.root, 1));
 				Assert.Equal(2, f.bone.boneCnt);
+			}
+		}
+
+		// 履歴は MaxCnt 件まで。取り消したあとに操作するとやり直しは消える
+		[Fact]
+		public void UndoKeepsAtMostMaxCntStepsAndNewStepDropsRedo()
+		{
+			using (Form1 f = UI.Open())
+			{
+				GD.Log.MaxCnt = 2;
+				MakeBones(f);
+				UI.Click(f, "menuUndo");
+				UI.Click(f, "menuUndo");
+				UI.Click(f, "menuUndo");
+				Assert.Equal(1, f.bone.boneCnt);
+				UI.Click(f, "menuRedo");
+				UI.Select(f, f.bone.root.child[0]);
+				UI.Click(f, "menuDeleteBone");
+				UI.Click(f, "menuRedo");
+				Assert.Equal(0, f.bone.boneCnt);
+				Assert.False(GD.Log.CanRedo());
+			}
+		}
+
+		// 右ボタンを押して動かすとカメラが回り、ホイールで近づく。ボーンを中心にする設定ならそのボーンを見る
+		[Fact]
+		public void MouseTurnsAndZoomsCameraAndBoneCanBeItsCenter()
+		{
+			using (Form1 f = UI.Open())
+			{
+				Camera cam = f.d3d.cam;
+				UI.Call(f.panel1, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 100, 100, 0));
+				UI.Call(f.panel1, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 100, 100, 0));
+				UI.Call(f.panel1, "OnMouseMove", new MouseEventArgs(MouseButtons.Right, 0, 120, 90, 0));
+				IMessageFilter dev = UI.Get<MyLib.DInput.MouseControl>(f, "mouse").mouseDev;
+				Message wheel = Message.Create(f.panel1.Handle, 0x20A, (IntPtr)(240 << 16), IntPtr.Zero);
+				dev.PreFilterMessage(ref wheel);
+				UI.Frame(f);
+				Assert.Equal(10, cam.rotY);
+				Assert.Equal(40, cam.rotX);
+				Assert.Equal(8, cam.Dist);
+				UI.Call(f.panel1, "OnMouseUp", new MouseEventArgs(MouseButtons.Right, 1, 120, 90, 0));
+				UI.Call(f.panel1, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 200, 200, 0));
+				UI.Frame(f);
+				Assert.Equal(10, cam.rotY);
+
+				GD.isBoneCenter = true;
+				try
+				{
+					MakeBones(f);
+					UI.Select(f, f.bone.root.child[0].child[0]);
+					Assert.Equal(new Vector3(0, 1, 0), cam.LookPos);
+				}
+				finally { GD.isBoneCenter = false; }
 			}
 		}
 	}

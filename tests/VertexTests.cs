@@ -88,6 +88,17 @@ namespace BMTool.Tests
 				UI.Click(f, "menuVInfo");
 				Assert.False(GD.viFormShow);
 				Assert.True(vi.IsDisposed);
+
+				// 子ウィンドウを選んでいれば、次に開く時も主ウィンドウの中に開く
+				GD.viChild = true;
+				try
+				{
+					UI.Click(f, "menuVInfo");
+					vi = UI.Get<VInfoForm>(f, "viForm");
+					Assert.False(vi.TopLevel);
+					Assert.Same(f, vi.Parent);
+				}
+				finally { GD.viChild = false; }
 			}
 		}
 
