@@ -467,7 +467,7 @@ namespace BMTool
 			}
 		}
 
-		public void SelectVertex(int x, int y, bool add)
+		private void SelectVertex(int x, int y, bool add)
 		{
 			Matrix m = Matrix.Scaling(GD.ScaleVal, GD.ScaleVal, GD.ScaleVal) * d3d.dev.Transform.View * d3d.dev.Transform.Projection;
 			OneVertexData sel = null;
