@@ -109,6 +109,13 @@ namespace BMTool.Tests
 				Assert.Equal("walk", f.motion.mList[1].mName);
 				Assert.Equal(10, f.motion.mList[1].Time[0]);
 				Assert.Equal("cap1", f.motion.mList[1].cObj[0]);
+
+				// キーフレームを入れ替えてからバイナリで保存しても、モーションは同じキーフレームを指す
+				UI.Get<ListBox>(f, "listBox1").SelectedIndex = 1;
+				UI.Click(f, "btnUp");
+				Assert.True(f.SaveMotion(Temp("list.bin"), true));
+				Assert.True(f.OpenMotion(Temp("list.bin"), true, false));
+				Assert.Equal(new object[] { "cap1", "cap0" }, f.motion.mList.ConvertAll(md => md.cObj[0]));
 				Assert.True(f.OpenMotion(file, false, false));
 				Assert.Single(f.motion.mList);
 			}

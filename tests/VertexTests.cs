@@ -56,7 +56,8 @@ namespace BMTool.Tests
 				f.LoadModel(UI.Data("cube.mqo"));
 				UI.Click(f, "menuAddBone");
 				UI.Click(f, "menuAddBone");
-				BoneData b0 = Bone.Search(f.bone.root, 0), b1 = Bone.Search(f.bone.root, 1);
+				UI.Click(f, "menuAddBone");
+				BoneData b0 = Bone.Search(f.bone.root, 0), b1 = Bone.Search(f.bone.root, 1), b2 = Bone.Search(f.bone.root, 2);
 				OneVertexData[] v = f.Vert[0].VD;
 				UI.Click(f, "menuVInfo");
 				VInfoForm vi = UI.Get<VInfoForm>(f, "viForm");
@@ -80,10 +81,25 @@ namespace BMTool.Tests
 				Assert.False(v[0].IsSelect);
 				Assert.True(v[1].IsSelect);
 
-				// ボーンを消すと頂点から外れ、残ったボーンのウェイトが1になる
+				// 3本で等分したウェイト（1/3）の行でも、その頂点が選ばれる
+				UI.Select(f, b2);
+				UI.Click(f, "menuSetVertex");
+				vi.listView1.Items[0].Selected = true;
+				UI.Call(vi, "listView1_DoubleClick", null, EventArgs.Empty);
+				Assert.True(v[1].IsSelect);
+
+				// ボーンを消すと（下のボーンごと）頂点から外れ、残ったボーンのウェイトが1になる
+				UI.Select(f, b1);
 				UI.Click(f, "menuDeleteBone");
 				Assert.Single(v[1].bone);
 				Assert.Equal(1f, v[1].bone[0].Weight);
+
+				// 削除を取り消すと頂点の割り当てとウェイトも戻り、やり直すとまた外れる
+				UI.Click(f, "menuUndo");
+				Assert.Equal(new[] { b0, b1, b2 }, v[1].bone.ConvertAll(vb => vb.bd));
+				Assert.Equal(1f / 3, v[1].bone[2].Weight);
+				UI.Click(f, "menuRedo");
+				Assert.Single(v[1].bone);
 
 				UI.Click(f, "menuVInfo");
 				Assert.False(GD.viFormShow);
@@ -119,18 +135,29 @@ namespace BMTool.Tests
 				using (Form1 f = UI.Open())
 				{
 					object dev = f.d3d.dev;
-					UI.Dialogs(() => UI.Click(f, "menuProp"), d => Answer(d, 10, 320, "btnPropOk"));
+					UI.Dialogs(() => UI.Click(f, "menuProp"), d => Answer(d, 10, 800, "btnPropOk"));
 					Assert.Equal(10u, GD.fps);
 					Assert.Equal(100, UI.Get<Timer>(f, "timer1").Interval);
-					Assert.Equal(new Size(320, 480), f.panel1.Size);
+					Assert.Equal(new Size(800, 480), f.panel1.Size);
 					Assert.NotSame(dev, f.d3d.dev);
 
 					dev = f.d3d.dev;
-					UI.Dialogs(() => UI.Click(f, "menuProp"), d => Answer(d, 20, 400, "btnPropCancel"));
+					UI.Dialogs(() => UI.Click(f, "menuProp"), d => Answer(d, 20, 700, "btnPropCancel"));
 					Assert.Equal(10u, GD.fps);
 					Assert.Equal(100, UI.Get<Timer>(f, "timer1").Interval);
-					Assert.Equal(new Size(320, 480), f.panel1.Size);
+					Assert.Equal(new Size(800, 480), f.panel1.Size);
 					Assert.Same(dev, f.d3d.dev);
+
+					// 履歴の件数をいちばん小さくしても、ボーンの追加を取り消せる
+					UI.Dialogs(() => UI.Click(f, "menuProp"), d =>
+					{
+						NumericUpDown log = UI.Get<NumericUpDown>(d, "numUDLogMax");
+						log.Value = log.Minimum;
+						UI.Get<Button>(d, "btnPropOk").PerformClick();
+					});
+					UI.Click(f, "menuAddBone");
+					UI.Click(f, "menuUndo");
+					Assert.Equal(0, f.bone.boneCnt);
 				}
 			}
 			finally

@@ -44,21 +44,21 @@ namespace BMTool
 				de = new Device(0, DeviceType.Hardware, p, CreateFlags.HardwareVertexProcessing, pp);
 				return de;
 			}
-			catch(Direct3DXException)
+			catch(DirectXException)
 			{
 				try
 				{
 					de = new Device(0, DeviceType.Hardware, p, CreateFlags.SoftwareVertexProcessing, pp);
 					return de;
 				}
-				catch(Direct3DXException)
+				catch(DirectXException)
 				{
 					try
 					{
 						de = new Device(0, DeviceType.Reference, p, CreateFlags.SoftwareVertexProcessing, pp);
 						return de;
 					}
-					catch(Direct3DXException)
+					catch(DirectXException)
 					{
 						return null;
 					}

@@ -222,6 +222,21 @@ namespace BMTool
 			(bd.parent == bone.root ? treeView1.Nodes : bd.parent.tNode.Nodes).Add(bd.tNode);
 			bone.boneCnt += sub.Count;
 			btnCapture.Enabled = true;
+
+			// 外した時に残しておいた頂点の割り当てを戻す（今のモデルにある頂点だけ）
+			foreach (BoneData d in sub)
+			{
+				foreach (VertInfo vi in d.vInfo)
+				{
+					if (vi.mnum < Vert.Length && vi.vnum < Vert[vi.mnum].Count)
+					{
+						Vert[vi.mnum].VD[vi.vnum].AddBoneData(d, vi.weight);
+						SplitWeight(Vert[vi.mnum].VD[vi.vnum]);
+					}
+				}
+				d.vInfo.Clear();
+			}
+			RefreshVInfo();
 		}
 
 		// ボーンを下のボーンごと外す（削除、追加の取り消し）。残ったボーンは0～boneCnt-1に番号を振り直す
@@ -237,11 +252,15 @@ namespace BMTool
 			bone.boneCnt -= sub.Count;
 			btnCapture.Enabled = bone.boneCnt > 0;
 
-			// 頂点からも外す
+			// 頂点からも外す。取り消しで戻せるように、外した割り当てはそのボーンの vInfo に残す
 			foreach (VertexData vd in Vert)
 			{
 				foreach (OneVertexData v in vd.VD)
 				{
+					foreach (VBoneData vb in v.bone.FindAll(vb => sub.Contains(vb.bd)))
+					{
+						vb.bd.vInfo.Add(new VertInfo((short)Array.IndexOf(Vert, vd), (int)v.Index, vb.Weight));
+					}
 					if (v.bone.RemoveAll(vb => sub.Contains(vb.bd)) > 0) SplitWeight(v);
 				}
 			}

@@ -119,6 +119,13 @@ namespace BMTool
             mList = new List<MotionData>();
         }
 
+        // すべて削除（モーションリストも）
+        public override void DeleteAll()
+        {
+            base.DeleteAll();
+            mList.Clear();
+        }
+
         // Bonetmファイル読み込み
         // [fname]読み込むBMOTTXTファイル
         // [bone]読み込むボーン
@@ -284,7 +291,7 @@ namespace BMTool
             // ファイルオープン
             try
             {
-                br = new System.IO.BinaryReader(System.IO.File.Open(fname, System.IO.FileMode.Open));
+                br = new System.IO.BinaryReader(System.IO.File.OpenRead(fname));
 
                 // 7文字読み捨てる
                 br.ReadChars(7);
@@ -593,7 +600,7 @@ namespace BMTool
                     for (int j = 0; j < mList[i].Count; j++)
                     {
                         bw.Write(mList[i].Time[j]);
-                        bw.Write(mList[i].Num[j]);
+                        bw.Write((ushort)Search(mList[i].cObj[j]));
                     }   
                     bw.Flush();
                 }

@@ -17,7 +17,7 @@ namespace BMTool
         //キーフレームの個数
         public int Count
         {
-            get { return Rot.Length; }
+            get { return Rot == null ? 0 : Rot.Length; }
         }
 
         // コンストラクタ

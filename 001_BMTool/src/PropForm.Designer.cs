@@ -307,6 +307,11 @@ namespace BMTool
             0,
             0,
             0});
+			this.numUDScreenW.Minimum = new decimal(new int[] {
+            640,
+            0,
+            0,
+            0});
 			this.numUDScreenW.Name = "numUDScreenW";
 			this.numUDScreenW.Size = new System.Drawing.Size(62, 19);
 			this.numUDScreenW.TabIndex = 14;
@@ -314,6 +319,11 @@ namespace BMTool
 			// numUDLogMax
 			// 
 			this.numUDLogMax.Location = new System.Drawing.Point(126, 10);
+			this.numUDLogMax.Minimum = new decimal(new int[] {
+            1,
+            0,
+            0,
+            0});
 			this.numUDLogMax.Name = "numUDLogMax";
 			this.numUDLogMax.Size = new System.Drawing.Size(49, 19);
 			this.numUDLogMax.TabIndex = 10;

@@ -81,7 +81,7 @@ namespace BMTool
         {
             //ログが多すぎた時は
             //ログリストを消してログ位置修正
-            if (LogIdx >= MaxCnt - 1)//ログ最大数
+            while (LogIdx >= MaxCnt - 1)//ログ最大数
             {
                 LogList.RemoveAt(0);
                 LogIdx--;

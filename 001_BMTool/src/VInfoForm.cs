@@ -188,11 +188,11 @@ namespace BMTool
                 {
                     if (oData.BoneCnt == items.Count)
                     {
-                        // ボーン名とウェイトが一致した場合Trueを代入
+                        // ボーン名とウェイトが一致した場合Trueを代入（ウェイトは表示と同じ桁に丸めて比べる）
                         int i;
                         for (i = 0; i < oData.BoneCnt; i++)
                         {
-                            if ((oData.bone[i].bd.tNode.Text != name[i]) || (oData.bone[i].Weight != weight[i]))
+                            if ((oData.bone[i].bd.tNode.Text != name[i]) || (Convert.ToSingle(Convert.ToString(oData.bone[i].Weight)) != weight[i]))
                                 break;
                         }
                         // ループが最後までいった場合(ボーン名とウェイトが一致した場合)
