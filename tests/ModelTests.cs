@@ -43,6 +43,39 @@ namespace BMTool.Tests
 			}
 		}
 
+		// ファイル名だけで開いても、テクスチャはモデルと同じフォルダから読む
+		[Fact]
+		public void BareFileNameFindsTextureBesideTheModel()
+		{
+			string dir = Environment.CurrentDirectory;
+			Environment.CurrentDirectory = Path.GetDirectoryName(UI.Data("cube.mqo"));
+			try
+			{
+				using (Form1 f = UI.Open())
+				{
+					Assert.Empty(UI.Dialogs(() => Assert.True(f.LoadModel("cube.mqo"))));
+					Assert.NotNull(f.obj.tex[0]);
+					Assert.Empty(UI.Dialogs(() => Assert.True(f.LoadModel("quad.x"))));
+					Assert.NotNull(f.obj.tex[0]);
+				}
+			}
+			finally { Environment.CurrentDirectory = dir; }
+		}
+
+		// 2頂点の面（線）は三角形にしない
+		[Fact]
+		public void LineFacesAreLeftOutOfTheMesh()
+		{
+			string file = Path.Combine(Path.GetTempPath(), "bmtool-model", "line.mqo");
+			Directory.CreateDirectory(Path.GetDirectoryName(file));
+			File.WriteAllText(file, File.ReadAllText(UI.Data("cube.mqo")).Replace(" tex(\"tex.png\")", "").Replace("face 6 {", "face 7 {\n\t\t2 V(0 6) M(0)"));
+			using (Form1 f = UI.Open())
+			{
+				Assert.Empty(UI.Dialogs(() => Assert.True(f.LoadModel(file))));
+				Assert.Equal(24, f.Vert[0].Count);
+			}
+		}
+
 		// 読めないファイルはそのメッセージを出し、開いていたモデルはそのまま
 		[Fact]
 		public void FailedLoadsShowTheirMessageAndKeepTheModel()

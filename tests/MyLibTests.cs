@@ -1,4 +1,8 @@
+using System;
+using System.Drawing;
+using System.IO;
 using Microsoft.DirectX;
+using Microsoft.DirectX.Direct3D;
 using MyLib;
 using Xunit;
 
@@ -41,6 +45,41 @@ namespace BMTool.Tests
 			Assert.Equal("mat1", mat.name);
 			Assert.Equal(0.25f, mat.col.Blue);
 			Assert.Equal("tex.png", mat.tex_name);
+		}
+
+		// cube.mqo の文字列を置き換えた .mqo を作る（置き換え前と後を交互に並べる）
+		static string CubeWith(string name, params string[] swap)
+		{
+			string file = Path.Combine(Path.GetTempPath(), "bmtool-mylib", name);
+			string text = File.ReadAllText(UI.Data("cube.mqo"));
+			for (int i = 0; i < swap.Length; i += 2) text = text.Replace(swap[i], swap[i + 1]);
+			Directory.CreateDirectory(Path.GetDirectoryName(file));
+			File.WriteAllText(file, text);
+			return file;
+		}
+
+		// マテリアルの頂点カラー指定 vcol と、面の頂点カラー COL（32ビット、下位から R, G, B, A）
+		[Fact]
+		public void MqoReadsVertexColours()
+		{
+			string file = CubeWith("vcol.mqo", "shader(3) col(", "shader(3) vcol(1) col(", "4 V(0 1 2 3) M(0)", "4 V(0 1 2 3) M(0) COL(4281541137)");
+			Mqo m = new Mqo();
+			Assert.Empty(UI.Dialogs(() => Assert.True(m.Load(null, file, null))));
+			Assert.Equal(1, m.Mat[0].vcol);
+			Assert.Equal(0.5f, m.Mat[0].col.Green);
+			Assert.Equal(Color.FromArgb(255, 0x11, 0x22, 0x33), m.Obj[0].face[0].col);
+		}
+
+		// マテリアルの無いモデルは白で描く
+		[Fact]
+		public void MqoWithoutMaterialsDrawsWhite()
+		{
+			string file = CubeWith("nomat.mqo", " M(0)", "", "Material 1 {", "Scene {");
+			Mqo m = new Mqo();
+			Assert.True(m.Load(null, file, null));
+			Device dev = new Device(0, DeviceType.Hardware, IntPtr.Zero, CreateFlags.HardwareVertexProcessing, new PresentParameters());
+			m.Draw(dev);
+			Assert.Equal(1f, dev.Material.DiffuseColor.Blue);
 		}
 	}
 }

@@ -96,7 +96,7 @@ namespace MyLib
                 {
                     end++;
                 }
-                ret[i] = Convert.ToSingle(str.Substring(start, end - start));
+                ret[i] = Convert.ToSingle(str.Substring(start, end - start), System.Globalization.CultureInfo.InvariantCulture);
                 start = end + 1;
             }
             return start;
@@ -114,7 +114,7 @@ namespace MyLib
             {
                 end++;
             }
-            ret.X = Convert.ToSingle(str.Substring(start, end - start));
+            ret.X = Convert.ToSingle(str.Substring(start, end - start), System.Globalization.CultureInfo.InvariantCulture);
 
             start = end + 1;
             end = start;
@@ -122,10 +122,10 @@ namespace MyLib
             {
                 end++;
             }
-            ret.Y = Convert.ToSingle(str.Substring(start, end - start));
+            ret.Y = Convert.ToSingle(str.Substring(start, end - start), System.Globalization.CultureInfo.InvariantCulture);
 
             start = end + 1;
-            ret.Z = Convert.ToSingle(str.Substring(start, str.Length - start));
+            ret.Z = Convert.ToSingle(str.Substring(start, str.Length - start), System.Globalization.CultureInfo.InvariantCulture);
             return start;
         }
 
@@ -139,7 +139,7 @@ namespace MyLib
 
             if (!string.IsNullOrEmpty(fname))
             {
-                fdirStr = Path.GetDirectoryName(fname) + "\\";
+                fdirStr = Path.GetDirectoryName(Path.GetFullPath(fname)) + "\\";
             }
 
             if (string.IsNullOrEmpty(fname))
@@ -161,7 +161,7 @@ namespace MyLib
             Header = new MqoHeader();
             str = sr.ReadLine();
             Header.format = str.Substring(7, 4);
-            Header.version = Convert.ToSingle(str.Substring(16));
+            Header.version = Convert.ToSingle(str.Substring(16), System.Globalization.CultureInfo.InvariantCulture);
             while (!str.StartsWith("Eof"))
             {
                 str = sr.ReadLine();
@@ -227,6 +227,13 @@ namespace MyLib
                     cut = ToInt(tmp.Substring(6), ref pvalue);
                     mMat.shader = pvalue[0];
                     pos += 6 + cut + 1;
+                }
+                else if (tmp.StartsWith("vcol"))
+                {
+                    int[] pvalue = new int[1];
+                    cut = ToInt(tmp.Substring(4), ref pvalue);
+                    mMat.vcol = pvalue[0];
+                    pos += 4 + cut + 1;
                 }
                 else if (tmp.StartsWith("col"))
                 {
@@ -398,7 +405,7 @@ namespace MyLib
                     }
                     else if (str.StartsWith("facet "))
                     {
-                        mObj.facet = Convert.ToSingle(str.Substring(6));
+                        mObj.facet = Convert.ToSingle(str.Substring(6), System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (str.StartsWith("color "))
                     {
@@ -420,7 +427,7 @@ namespace MyLib
                     }
                     else if (str.StartsWith("mirror_dis "))
                     {
-                        mObj.mirror_dis = Convert.ToSingle(str.Substring(11));
+                        mObj.mirror_dis = Convert.ToSingle(str.Substring(11), System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (str.StartsWith("vertex "))
                     {
@@ -480,10 +487,11 @@ namespace MyLib
                                 }
                                 else if (tmp.StartsWith("COL"))
                                 {
-                                    int[] pvalue = new int[1];
-                                    cut = ToInt(tmp.Substring(3), ref pvalue);
-                                    mObj.face[i].col = System.Drawing.Color.FromArgb(pvalue[0]);
-                                    pos += 3 + cut + 1;
+                                    // 符号なし32ビット、下位からR,G,B,Aの順
+                                    cut = tmp.IndexOf(')');
+                                    uint col = Convert.ToUInt32(tmp.Substring(4, cut - 4));
+                                    mObj.face[i].col = System.Drawing.Color.FromArgb((int)(col >> 24), (int)(col & 0xff), (int)((col >> 8) & 0xff), (int)((col >> 16) & 0xff));
+                                    pos += cut + 2;
                                 }
                                 else
                                 {
@@ -527,7 +535,7 @@ namespace MyLib
                     ComputeNormal(ref v);                   //法線計算
                     MqoMaterial sMat = null;                     //描画に使うマテリアル
                     Microsoft.DirectX.Direct3D.Material setMat = new Microsoft.DirectX.Direct3D.Material();
-                    if (tmpObj.face[j].material == -1)      //個別マテリアルがなければ
+                    if (tmpObj.face[j].material == -1 || Mat == null)      //個別マテリアルがなければ
                     {
                         setMat.Diffuse = System.Drawing.Color.White;       //自色
                     }
@@ -687,7 +695,7 @@ namespace MyLib
 
         public override bool Load(Microsoft.DirectX.Direct3D.Device dev, string fname)
         {
-            string fdirStr = Path.GetDirectoryName(fname) + "\\";
+            string fdirStr = Path.GetDirectoryName(Path.GetFullPath(fname)) + "\\";
             Mqo MqoObj = new Mqo();
             if (!MqoObj.Load(null, fname, null))
             {
@@ -726,7 +734,7 @@ namespace MyLib
                         faceCntMax++;
                         verCntMax += 3;
                     }
-                    else
+                    else if (f.ver_cnt > 3)
                     {
                         faceCntMax += 2;
                         verCntMax += 4;
@@ -742,6 +750,10 @@ namespace MyLib
                 int matIndexCnt = 0;
                 foreach (MqoFace f in mqo.Obj[i].face)
                 {
+                    if (f.ver_cnt < 3)  // 線（2頂点）などは面にしない
+                    {
+                        continue;
+                    }
                     ushort[] faceIndex = new ushort[f.ver_cnt];
                     Microsoft.DirectX.Direct3D.CustomVertex.PositionNormalTextured[] faceVer = new Microsoft.DirectX.Direct3D.CustomVertex.PositionNormalTextured[f.ver_cnt];
                     for (int j = 0; j < f.ver_cnt; j++)

@@ -261,14 +261,18 @@ namespace MyLib {
 				CustomVertex.PositionNormalTextured[] Face = new CustomVertex.PositionNormalTextured[VerIdx[i , 0]];
 				for( int j = 0 ; j < VerIdx[i , 0] ; j++ ) {
 					Face[j].Position = Vertex[VerIdx[i , j + 1]];
-					Face[j].Normal = Normal[NorIdx[i , j + 1]];
+					if( NorIdx != null ) {
+						Face[j].Normal = Normal[NorIdx[i , j + 1]];
+					}
 					if( TexCoord != null ) {
 						Face[j].Tu = TexCoord[VerIdx[i , j + 1]].X;
 						Face[j].Tv = TexCoord[VerIdx[i , j + 1]].Y;
 					}
 				}
-				dev.Material = Mat[MatList[i]];
-				dev.SetTexture( 0 , Tex[MatList[i]] );
+				if( MatList != null ) {
+					dev.Material = Mat[MatList[i]];
+					dev.SetTexture( 0 , Tex[MatList[i]] );
+				}
 				dev.DrawUserPrimitives( PrimitiveType.TriangleFan , (int)( VerIdx[i , 0] / 2 ) , Face );
 			}
 		}
@@ -304,19 +308,19 @@ namespace MyLib {
 			while( str.Substring( i , 1 ) != ";" ) {
 				i++;
 			}
-			vec.X = Convert.ToSingle( str.Substring( 0 , i ) );
+			vec.X = Convert.ToSingle( str.Substring( 0 , i ) , System.Globalization.CultureInfo.InvariantCulture );
 			int j = i + 1;
 			i++;
 			while( str.Substring( i , 1 ) != ";" ) {
 				i++;
 			}
-			vec.Y = Convert.ToSingle( str.Substring( j , i - j ) );
+			vec.Y = Convert.ToSingle( str.Substring( j , i - j ) , System.Globalization.CultureInfo.InvariantCulture );
 			j = i + 1;
 			i++;
 			while( str.Substring( i , 1 ) != ";" ) {
 				i++;
 			}
-			vec.Z = Convert.ToSingle( str.Substring( j , i - j ) );
+			vec.Z = Convert.ToSingle( str.Substring( j , i - j ) , System.Globalization.CultureInfo.InvariantCulture );
 		}
 
 		// ;または,で終端された整数値を読み込む
@@ -343,7 +347,7 @@ namespace MyLib {
 			while( str.Substring( i , 1 ) != ";" && str.Substring( i , 1 ) != "," ) {
 				i++;
 			}
-			ret = Convert.ToSingle( str.Substring( 0 , i ) );
+			ret = Convert.ToSingle( str.Substring( 0 , i ) , System.Globalization.CultureInfo.InvariantCulture );
 			return i;
 		}
 

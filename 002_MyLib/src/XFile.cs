@@ -11,7 +11,7 @@ namespace MyLib {
 		public string[] texname;
 
 		public override bool Load(Device dev , string fname) {
-			string fdir = Path.GetDirectoryName( fname ) + "\\";
+			string fdir = Path.GetDirectoryName( Path.GetFullPath( fname ) ) + "\\";
 			// Xファイルの読み込み
 			mesh = new Mesh[1];
 			ExtendedMaterial[] eMat;

@@ -48,13 +48,16 @@ namespace MyLib.DInput
                     //ふたたび取得処理
                     state = keyDev.GetCurrentKeyboardState();
                 }
-                catch (DirectXException) { }
+                catch (DirectXException)
+                {   // 取得できない間はどのキーも押されていないものとする
+                    state = null;
+                }
             }
         }
 
         public bool KeyCheck(Key keycode)
         {
-            if (state[keycode] == true)
+            if (state != null && state[keycode] == true)
             {
                 return true;
             }

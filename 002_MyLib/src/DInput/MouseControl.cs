@@ -51,7 +51,11 @@ namespace MyLib.DInput
                     this.state = this.mouseDev.CurrentMouseState;
                     this.button = state.GetMouseButtons();
                 }
-                catch (DirectXException) { }
+                catch (DirectXException)
+                {   // 取得できない間は動きもボタンも無いものとする
+                    this.state = new MouseState();
+                    this.button = new byte[8];
+                }
             }
         }
 
