@@ -66,9 +66,7 @@ namespace BMTool.Tests
 		[Fact]
 		public void LineFacesAreLeftOutOfTheMesh()
 		{
-			string file = Path.Combine(Path.GetTempPath(), "bmtool-model", "line.mqo");
-			Directory.CreateDirectory(Path.GetDirectoryName(file));
-			File.WriteAllText(file, File.ReadAllText(UI.Data("cube.mqo")).Replace(" tex(\"tex.png\")", "").Replace("face 6 {", "face 7 {\n\t\t2 V(0 6) M(0)"));
+			string file = UI.CubeWith("line.mqo", " tex(\"tex.png\")", "", "face 6 {", "face 7 {\n\t\t2 V(0 6) M(0)");
 			using (Form1 f = UI.Open())
 			{
 				Assert.Empty(UI.Dialogs(() => Assert.True(f.LoadModel(file))));

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.IO;
 using Microsoft.DirectX;
 using Microsoft.DirectX.Direct3D;
 using MyLib;
@@ -47,22 +46,11 @@ namespace BMTool.Tests
 			Assert.Equal("tex.png", mat.tex_name);
 		}
 
-		// cube.mqo の文字列を置き換えた .mqo を作る（置き換え前と後を交互に並べる）
-		static string CubeWith(string name, params string[] swap)
-		{
-			string file = Path.Combine(Path.GetTempPath(), "bmtool-mylib", name);
-			string text = File.ReadAllText(UI.Data("cube.mqo"));
-			for (int i = 0; i < swap.Length; i += 2) text = text.Replace(swap[i], swap[i + 1]);
-			Directory.CreateDirectory(Path.GetDirectoryName(file));
-			File.WriteAllText(file, text);
-			return file;
-		}
-
 		// マテリアルの頂点カラー指定 vcol と、面の頂点カラー COL（32ビット、下位から R, G, B, A）
 		[Fact]
 		public void MqoReadsVertexColours()
 		{
-			string file = CubeWith("vcol.mqo", "shader(3) col(", "shader(3) vcol(1) col(", "4 V(0 1 2 3) M(0)", "4 V(0 1 2 3) M(0) COL(4281541137)");
+			string file = UI.CubeWith("vcol.mqo", "shader(3) col(", "shader(3) vcol(1) col(", "4 V(0 1 2 3) M(0)", "4 V(0 1 2 3) M(0) COL(4281541137)");
 			Mqo m = new Mqo();
 			Assert.Empty(UI.Dialogs(() => Assert.True(m.Load(null, file, null))));
 			Assert.Equal(1, m.Mat[0].vcol);
@@ -74,7 +62,7 @@ namespace BMTool.Tests
 		[Fact]
 		public void MqoWithoutMaterialsDrawsWhite()
 		{
-			string file = CubeWith("nomat.mqo", " M(0)", "", "Material 1 {", "Scene {");
+			string file = UI.CubeWith("nomat.mqo", " M(0)", "", "Material 1 {", "Scene {");
 			Mqo m = new Mqo();
 			Assert.True(m.Load(null, file, null));
 			Device dev = new Device(0, DeviceType.Hardware, IntPtr.Zero, CreateFlags.HardwareVertexProcessing, new PresentParameters());

@@ -29,6 +29,17 @@ namespace BMTool.Tests
 			return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", name);
 		}
 
+		// cube.mqo の文字列を置き換えた .mqo を作る（置き換え前と後を交互に並べる）
+		public static string CubeWith(string name, params string[] swap)
+		{
+			string file = Path.Combine(Path.GetTempPath(), "bmtool-cube", name);
+			string text = File.ReadAllText(Data("cube.mqo"));
+			for (int i = 0; i < swap.Length; i += 2) text = text.Replace(swap[i], swap[i + 1]);
+			Directory.CreateDirectory(Path.GetDirectoryName(file));
+			File.WriteAllText(file, text);
+			return file;
+		}
+
 		public static T Get<T>(object o, string name)
 		{
 			return (T)o.GetType().GetField(name, Any).GetValue(o);
