@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.DirectX;
-using Saveline = BMTool.Loadtype;
 
 namespace BMTool
 {
@@ -550,7 +549,7 @@ namespace BMTool
                 // キーフレームを書き込む
                 for (int i = 0; i < Count; i++)
                 {
-                    bw.Write((byte)(Saveline.Cap));//キャプション部分
+                    bw.Write((byte)(Loadtype.Cap));//キャプション部分
                     bw.Write(i);
 
                     for (int j = 0; j < keyData[i].Count; j++)
@@ -568,7 +567,7 @@ namespace BMTool
                         // どちらかが基本値と異なる場合だけ書き込み
                         if (isOkR)
                         {
-                            bw.Write((byte)(Saveline.Rot));
+                            bw.Write((byte)(Loadtype.Rot));
                             bw.Write(j);
                             bw.Write(kdRot.X);
                             bw.Write(kdRot.Y);
@@ -577,12 +576,12 @@ namespace BMTool
                         }
                         if (isOkL)
                         {
-                            bw.Write((byte)(Saveline.Len));
+                            bw.Write((byte)(Loadtype.Len));
                             bw.Write(j);
                             bw.Write(kdLen);
                         }
                     }
-                    bw.Write((byte)(Saveline.End));
+                    bw.Write((byte)(Loadtype.End));
                     bw.Flush();
                 }
 
