@@ -43,7 +43,7 @@ namespace BMTool
 			dev.Lights[0].Direction = dir;
 			dev.Lights[0].Update();
 			dev.Transform.View = Matrix.LookAtLH(CamPos, LookPos, HeadVec);
-			dev.Transform.Projection = Matrix.PerspectiveFovLH(Geometry.DegreeToRadian(60), (float)sz.Width / (float)sz.Height, 0.01f, 250f);
+			dev.Transform.Projection = Matrix.PerspectiveFovLH(Geometry.DegreeToRadian(60), (float)sz.Width / sz.Height, 0.01f, 250f);
 		}
 	}
 }

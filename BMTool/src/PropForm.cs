@@ -23,12 +23,12 @@ namespace BMTool
 			labelColorBone.BackColor	=	GD.BoneColor;
 			labelColorBoneSel.BackColor	=	GD.BoneSelColor;
 
-			numUDLogMax.Value	=	(decimal)GD.Log.MaxCnt;	// 最大履歴保存数
-			numUDScreenW.Value	=	(decimal)GD.ScreenWidth;	// 3D画面の幅
-			numUDScreenH.Value	=	(decimal)GD.ScreenHeight;	// 3D画面の高さ
+			numUDLogMax.Value	=	GD.Log.MaxCnt;	// 最大履歴保存数
+			numUDScreenW.Value	=	GD.ScreenWidth;	// 3D画面の幅
+			numUDScreenH.Value	=	GD.ScreenHeight;	// 3D画面の高さ
 			numUDObjScale.Value	=	(decimal)GD.ScaleVal;	// オブジェクトの拡大率
 
-			numUDTime.Value	= (decimal)(int)(GD.AutoSaveTime/1000);	// 自動保存の時間間隔
+			numUDTime.Value	= GD.AutoSaveTime/1000;	// 自動保存の時間間隔
 			numUDfps.Value	= GD.fps;	// FPS値
 
 			chbBoneCenter.Checked	=	GD.isBoneCenter;	// ボーンを選択した時そのボーンを視点の中心にする
@@ -74,7 +74,7 @@ namespace BMTool
 			int[]	kv	=	{(int)GD.xPlus, (int)GD.xMin, (int)GD.yPlus, (int)GD.yMin, 
 							(int)GD.zPlus, (int)GD.zMin, (int)GD.lenPlus, (int)GD.lenMin,
 							(int)GD.Reset};
-			for(int i=0; i<9; i++){
+			for(int i=0; i<kv.Length; i++){
 				int id	=	0;
 				for(int j=0; j<KeyIdx.Length; j++){
 					if(KeyIdx[j]==kv[i]){
