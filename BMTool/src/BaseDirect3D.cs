@@ -29,8 +29,6 @@ namespace BMTool
 		
 		private Device CreateDevice(IntPtr p)
 		{
-			Device de = null;
-
 			PresentParameters pp = new PresentParameters();
 			pp.Windowed = true;
 			pp.SwapEffect = SwapEffect.Discard;
@@ -41,22 +39,19 @@ namespace BMTool
 			
 			try
 			{
-				de = new Device(0, DeviceType.Hardware, p, CreateFlags.HardwareVertexProcessing, pp);
-				return de;
+				return new Device(0, DeviceType.Hardware, p, CreateFlags.HardwareVertexProcessing, pp);
 			}
 			catch(DirectXException)
 			{
 				try
 				{
-					de = new Device(0, DeviceType.Hardware, p, CreateFlags.SoftwareVertexProcessing, pp);
-					return de;
+					return new Device(0, DeviceType.Hardware, p, CreateFlags.SoftwareVertexProcessing, pp);
 				}
 				catch(DirectXException)
 				{
 					try
 					{
-						de = new Device(0, DeviceType.Reference, p, CreateFlags.SoftwareVertexProcessing, pp);
-						return de;
+						return new Device(0, DeviceType.Reference, p, CreateFlags.SoftwareVertexProcessing, pp);
 					}
 					catch(DirectXException)
 					{
