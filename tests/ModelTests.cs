@@ -80,9 +80,8 @@ namespace BMTool.Tests
 		{
 			string dir = Path.Combine(Path.GetTempPath(), "bmtool-model");
 			Directory.CreateDirectory(dir);
-			string empty = Path.Combine(dir, "empty.mqo"), noTex = Path.Combine(dir, "notex.mqo"), notX = Path.Combine(dir, "bad.x");
+			string empty = Path.Combine(dir, "empty.mqo"), noTex = UI.CubeWith("notex.mqo", "tex.png", "none.png"), notX = Path.Combine(dir, "bad.x");
 			File.WriteAllText(empty, "");
-			File.WriteAllText(noTex, File.ReadAllText(UI.Data("cube.mqo")).Replace("tex.png", "none.png"));
 			File.WriteAllText(notX, "xof 0303bin 0032");
 			using (Form1 f = UI.Open())
 			{
